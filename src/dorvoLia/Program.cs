@@ -66,7 +66,7 @@ namespace dorvoLia
             try
             {
                 signedXml.ComputeSignature();
-                sts = "OK";
+                sts = certificate.Verify() ? "OK" : "NotOK";
             }
             catch
             {
