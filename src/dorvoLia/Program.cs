@@ -9,11 +9,11 @@ namespace dorvoLia
     {
         static void Main(string[] args)
         {
-            string[] xsp = { "KKK" };
+            string[] subjectParts = { "KKK" };
             string subject = "";
             string thumbprint = "";
             string parsedSubject = "";
-            string lblSubject = "";
+            string subjectName = "";
             string sts = "NotOK";
 
             // ഘട്ടം 1: സർട്ടിഫിക്കറ്റ് തുറക്കുന്നു
@@ -33,10 +33,10 @@ namespace dorvoLia
             {
                 certificate = (X509Certificate2)col[0];
                 subject = certificate.Subject;
-                xsp = subject.Split(',');
-                for (int i = 0; i < xsp.Length; i++) { xsp[i] = xsp[i].Trim(); }
+                subjectParts = subject.Split(',');
+                for (int i = 0; i < subjectParts.Length; i++) { subjectParts[i] = subjectParts[i].Trim(); }
                 thumbprint = certificate.Thumbprint;
-                lblSubject = certificate.SubjectName.Name;
+                subjectName = certificate.SubjectName.Name;
             }
 
             // ഘട്ടം 3: സൈൻ ചെയ്യുന്നതിന് ആവശ്യമായ XML സൃഷ്ടിക്കുന്നു
