@@ -12,7 +12,6 @@ namespace dorvoLia
             string[] subjectParts = { "KKK" };
             string subject = "";
             string thumbprint = "";
-            string parsedSubject = "";
             string subjectName = "";
             string sts = "NotOK";
 
@@ -41,7 +40,7 @@ namespace dorvoLia
 
             // ഘട്ടം 3: സൈൻ ചെയ്യുന്നതിന് ആവശ്യമായ XML സൃഷ്ടിക്കുന്നു
             XmlDocument doc = new XmlDocument();
-            var contentElement = doc.CreateElement("Content", "http://www.w3.org/2000/09/xmldsig#".ToString());
+            var contentElement = doc.CreateElement("Content", "http://www.w3.org/2000/09/xmldsig#");
             contentElement.InnerText = "comodin";
             doc.AppendChild(contentElement);
 
